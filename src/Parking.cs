@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Parking : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+    {
+		
+	}
+	
+	void OnTriggerEnter (Collider col)
+    {
+        if(col.CompareTag("Player"))
+        {
+            // Kinematic stops physics on the car so it stays put. The spot is then hidden so it
+            // fires only once.
+            GameManager.instance.playerCars[VehicleSelection.currentVehicle].GetComponent<Rigidbody>().isKinematic = true;
+            GameManager.instance.levelComplete();
+            this.gameObject.SetActive(false);
+        }
+	}
+}
