@@ -132,7 +132,7 @@ public class ActivatingParts : MonoBehaviour
         if (GameManager.instance.machines[machineNo[taskNo]].GetComponent<MachineMovement>())
         {
             MachineMovement machine = GameManager.instance.machines[machineNo[taskNo]].GetComponent<MachineMovement>();
-            if (machine.machineType == MachineType.Painting)
+            if (machine.machineType == MachineType.Attachment)
             {
                 // Array is sized taskNo + 1 so the part lands at index taskNo; earlier slots stay
                 // null.

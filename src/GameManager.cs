@@ -79,6 +79,7 @@ public class GameManager : MonoBehaviour {
         // Every ConsoliAds rewarded completion reaches this handler, so it is removed in OnDestroy
         // to keep a destroyed manager from being called.
         ConsoliAds.onRewardedVideoAdCompletedEvent += Instance_OnCompleteRewardedVideo;
+        InvokeRepeating("checkTimer", 0.0f, 1.0f);
     }
 
     private void OnDestroy()
@@ -225,6 +226,7 @@ public class GameManager : MonoBehaviour {
 
     public void levelComplete()
     {
+        CancelInvoke("checkTimer");
         Camera.main.GetComponent<VehicleCameraController>().enabled = false;
         Camera.main.GetComponent<CamRotating>().enabled = true;
         // Waits 5 seconds so the camera can orbit the car before results are shown.

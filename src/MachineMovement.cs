@@ -44,7 +44,7 @@ public class MachineMovement : MonoBehaviour {
         isWeldTwo = false;
         // Attach, Dry and Paint have no weld markers or flare, so those references may stay
         // unassigned.
-        if (machineType != MachineType.Attach
+        if (machineType != MachineType.Attachment
             && machineType != MachineType.Dry
             && machineType != MachineType.Paint)
         {
@@ -107,7 +107,7 @@ public class MachineMovement : MonoBehaviour {
             arm.transform.localEulerAngles = new Vector3(arm.transform.localEulerAngles.x, arm.transform.localEulerAngles.y, z);
         }
 
-        if (machineType == MachineType.Attach) //Attaching Bumber
+        if (machineType == MachineType.Attachment) //Attaching Bumber
         {
             if (isAttached == false)
             {

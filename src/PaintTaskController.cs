@@ -80,6 +80,12 @@ public class PaintTaskController : MonoBehaviour
         sound_manager.StopSound(9);
     }
 
+    // The paint panel's ColorPicker sends the colour the player picked.
+    void OnSetColor(Color color)
+    {
+        playerColor = color;
+    }
+
     public void SetPaintSprayColor(ParticleSystem m_particleAnim)
     {
         ParticleSystem.MainModule main = m_particleAnim.main;

@@ -40,19 +40,19 @@ public class UserConsent : MonoBehaviour
 		string text = "";
 		switch (_policy)
 		{
-		case StudioPrivacyPolicy.ObroLixs:
+		case StudioPrivacyPolicy.Wacky:
 			text = "http://www.studio-one.example/privacypolicy.html";
 			break;
 		case StudioPrivacyPolicy.PriveNex:
 			text = "http://www.studio-two.example/privacypolicy.html";
 			break;
-		case StudioPrivacyPolicy.AllaZo:
+		case StudioPrivacyPolicy.Prism:
 			text = "http://www.studio-three.example/privacypolicy.html";
 			break;
-		case StudioPrivacyPolicy.ValmeFen:
+		case StudioPrivacyPolicy.Ios:
 			text = "http://www.studio-four.example/privacypolicy.html";
 			break;
-		case StudioPrivacyPolicy.CriminalJustice:
+		case StudioPrivacyPolicy.Melvinex:
 			text = "https://docs.google.com/document/d/DOCUMENT_ID/edit";
 			break;
 		}
