@@ -22,8 +22,9 @@ while (!Application.quitting && (line = Console.ReadLine()) != null)
         continue;
     }
     Console.WriteLine("> " + line);
-    GameObject target = a.Length > 1 ? GameObject.Find(a[1]) : null;
-    if (target == null && a.Length > 1 && a[0] != "stick")
+    bool named = a[0] != "wait" && a[0] != "stick";
+    GameObject target = named && a.Length > 1 ? GameObject.Find(a[1]) : null;
+    if (named && target == null)
     {
         Console.WriteLine("no active object " + a[1]);
         continue;

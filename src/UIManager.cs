@@ -33,10 +33,10 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    // Shows the remaining seconds as mm:ss, e.g. 125 as 02:05.
+    // Shows the remaining seconds as mm:ss, e.g. 125 as 02:05; the extra tick below 0 shows 00:00.
     public void setGamePlayTimer(float s)
     {
-        int seconds = (int)s;
+        int seconds = Mathf.Max(0, (int)s);
         timerText.text = string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
     }
 

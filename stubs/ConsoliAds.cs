@@ -1,5 +1,6 @@
 // Stand-in for the ConsoliAds ad SDK: no ads are shown. A rewarded video shows only after
-// initialize and LoadRewarded of its slot, and completes at once.
+// initialize and LoadRewarded of its slot, and completes at once: on the next frame, as the SDK
+// reports it after the call that showed it has returned.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +12,7 @@ public class ConsoliAds
     public bool initialized { get; private set; }
     public bool userConsent { get; private set; }
     readonly HashSet<int> loaded = new HashSet<int>();
+    bool showing;
 
     public void initialize(bool userConsent)
     {
@@ -22,9 +24,23 @@ public class ConsoliAds
 
     public void ShowRewardedVideo(int slot)
     {
-        if (initialized && loaded.Contains(slot))
+        showing |= initialized && loaded.Contains(slot);
+    }
+
+    // Called by the host each frame.
+    internal void Complete()
+    {
+        if (showing)
         {
+            showing = false;
             onRewardedVideoAdCompletedEvent?.Invoke();
         }
+    }
+
+    // A new launch: nothing initialized or loaded.
+    internal void Reset()
+    {
+        initialized = userConsent = showing = false;
+        loaded.Clear();
     }
 }

@@ -12,7 +12,12 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name = "";
+        string objectName = "";
+        public virtual string name
+        {
+            get => objectName;
+            set => objectName = value;
+        }
         internal bool destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -67,6 +72,7 @@ namespace UnityEngine
                 {
                     object v = f.GetValue(from);
                     if (v is Object o && map.TryGetValue(o, out object m)) v = m;
+                    else if (v is IDictionary d) v = Activator.CreateInstance(d.GetType(), d);
                     else if (v is Object[] arr && arr.Any(e => e is not null && map.ContainsKey(e)))
                     {
                         var copy = (Object[])arr.Clone();
@@ -93,13 +99,13 @@ namespace UnityEngine
             var all = new List<GameObject>();
             go.Collect(all);
             Host.Shutdown(all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList());
-            go.transform.SetParent(null);
             foreach (GameObject g in all)
             {
                 g.destroyed = true;
                 foreach (Component c in g.components) c.destroyed = true;
                 Host.scene.Remove(g);
             }
+            go.transform.SetParent(null);
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
@@ -184,6 +190,11 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name
+        {
+            get => gameObject.name;
+            set => gameObject.name = value;
+        }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);

@@ -43,6 +43,7 @@ namespace UnityEngine
             time += dt;
             Time.deltaTime = dt;
             if (pendingScene >= 0) Load();
+            ConsoliAds.Instance.Complete();
             foreach (MonoBehaviour mb in Live().Where(b => !b.started).ToList())
             {
                 if (!mb.isOn) continue;
@@ -75,6 +76,7 @@ namespace UnityEngine
         {
             Clear();
             PlayerPrefs.DeleteAll();
+            ConsoliAds.Instance.Reset();
             Resources.assets.Clear();
             time = 0;
             frame = 0;
@@ -167,7 +169,12 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake", null);
             }
-            bool on = active && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy;
+            if (!active)
+            {
+                // As in Unity, deactivating the object stops its coroutines; disabling the script does not.
+                foreach (Timer t in timers.Where(t => t.owner == mb && t.coroutine != null)) t.cancelled = true;
+            }
+            bool on = active && mb.enabled && mb.gameObject.activeInHierarchy;
             if (on == mb.isOn) return;
             mb.isOn = on;
             Call(mb, on ? "OnEnable" : "OnDisable", null);

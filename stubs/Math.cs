@@ -158,5 +158,6 @@ namespace UnityEngine
         }
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Abs(float v) => Math.Abs(v);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 }
