@@ -22,7 +22,7 @@ while (!Application.quitting && (line = Console.ReadLine()) != null)
         continue;
     }
     Console.WriteLine("> " + line);
-    bool named = a[0] != "wait" && a[0] != "stick";
+    bool named = a[0] != "wait" && a[0] != "stick" && a[0] != "pref";
     GameObject target = named && a.Length > 1 ? GameObject.Find(a[1]) : null;
     if (named && target == null)
     {
@@ -53,6 +53,10 @@ while (!Application.quitting && (line = Console.ReadLine()) != null)
         case "move":
             target.transform.position = new Vector3(F(a[2]), F(a[3]), F(a[4]));
             break;
+        case "pref":
+            // Progress an earlier launch stored: Unity keeps PlayerPrefs between launches.
+            PlayerPrefs.SetInt(a[1], int.Parse(a[2]));
+            break;
         case "where":
             Console.WriteLine(a[1] + " " + target.transform.position);
             break;
@@ -72,11 +76,15 @@ void Frames(int n)
             Console.WriteLine("scene " + scene);
         }
     }
-    string now = string.Join(", ", UnityEngine.Object.FindObjectsOfType<Behaviour>().Where(b => b is Button || b is Slider).Select(b => b.name));
+    string now = "tap: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Behaviour>().Where(b => b is Button || b is Slider).Select(b => b.name));
+    if (UIManager.instance != null)
+    {
+        now += "  panel: " + string.Join(", ", UIManager.instance.panels.Where(p => p.activeSelf).Select(p => p.name));
+    }
     if (now != taps)
     {
         taps = now;
-        Console.WriteLine("tap: " + now);
+        Console.WriteLine(now);
     }
 }
 
