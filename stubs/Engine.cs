@@ -87,15 +87,7 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj == null) return;
-            GameObject go = obj as GameObject;
-            if (go == null)
-            {
-                var c = (Component)obj;
-                if (c is MonoBehaviour mb) Host.Shutdown(new[] { mb });
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-                return;
-            }
+            var go = (GameObject)obj;
             var all = new List<GameObject>();
             go.Collect(all);
             Host.Shutdown(all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList());
@@ -120,7 +112,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf { get; internal set; } = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -215,7 +206,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Host.UpdateState(mb);
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine
@@ -258,7 +248,7 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public void SetParent(Transform value)
+        internal void SetParent(Transform value)
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
@@ -282,11 +272,7 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 localEulerAngles
         {
@@ -294,7 +280,6 @@ namespace UnityEngine
             set => localRotation = Quaternion.Euler(value);
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parent == null ? Host.scene.Where(g => g.transform.parent == null).ToList().IndexOf(gameObject) : parent.children.IndexOf(this);

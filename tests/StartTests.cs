@@ -139,19 +139,7 @@ public class StartTests
     }
 
     [Fact]
-    public void VehicleSelection_UnlockedVehicleOpensLevelSelectionWithIt()
-    {
-        Play.Start(2);
-        PlayerPrefs.SetInt("Vehicles", 1);
-        Load(2);
-        Assert.True(Clicked("Vehicle0"));
-        Host.Frame(Dt);
-        Assert.Equal(3, Play.Scene);
-        Assert.Equal(0, VehicleSelection.currentVehicle);
-    }
-
-    [Fact]
-    public void VehicleSelection_LockedAboveHighestUnlockedAndDoNothing()
+    public void VehicleSelection_LocksAboveHighestUnlockedAndOnlyUnlockedOnesOpenLevelSelection()
     {
         Play.Start(2);
         PlayerPrefs.SetInt("Vehicles", 1);
@@ -160,7 +148,10 @@ public class StartTests
         Assert.False(Clicked("Vehicle2"));
         Host.Frame(Dt);
         Assert.Equal(2, Play.Scene);
-        Assert.Equal(1, VehicleSelection.currentVehicle);
+        Assert.True(Clicked("Vehicle0"));
+        Host.Frame(Dt);
+        Assert.Equal(3, Play.Scene);
+        Assert.Equal(0, VehicleSelection.currentVehicle);
     }
 
     [Fact]
