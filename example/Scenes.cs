@@ -143,7 +143,7 @@ public static class Scenes
         GameObject paintPanel = Hidden("PaintPanel", ui.gameObject);
         MakeButton("WatchVideo", ui.panels[6], () => GameManager.instance.showRewardedVideo());
 
-        SoundManager sound = MakeSoundManager();
+        MakeSoundManager();
 
         // The camera orbits the factory; CamRotating takes over at level complete.
         GameObject cameraTarget = Make("CameraTarget", null, 0, 1, 0);
@@ -273,7 +273,6 @@ public static class Scenes
         game.playerCars = cars;
         game.parking = parking.AddComponent<Parking>();
         game.m_vehicleSound = Make("VehicleSound").AddComponent<mVehicleSound>();
-        game.sound_manager = sound;
     }
 
     static GameObject Hidden(string name, GameObject parent, float x = 0, float y = 0, float z = 0)
@@ -312,7 +311,7 @@ public static class Scenes
     }
 
     // The tyre machine: four tyres, each with one child a vehicle carrying TyreMachineWheels.
-    static TyreMachine Tyres(GameObject machines)
+    static void Tyres(GameObject machines)
     {
         GameObject machine = Make("TyreMachine", machines, 4, 0, stopZ[9]);
         machine.AddComponent<Animator>();
@@ -328,7 +327,6 @@ public static class Scenes
                 Make("Tyre" + i + "Vehicle" + v, tyreMachine.tyres[i]).AddComponent<TyreMachineWheels>().indexNo = i;
             }
         }
-        return tyreMachine;
     }
 
     // A body's child g is part group g, built in level g - 1 (see design); groups stay hidden until
@@ -444,7 +442,7 @@ public static class Scenes
     }
 
     // The scene's SoundManager, tagged SoundManager, with one AudioSource a sound.
-    static SoundManager MakeSoundManager()
+    static void MakeSoundManager()
     {
         SoundManager sound = Make("SoundManager").AddComponent<SoundManager>();
         sound.tag = "SoundManager";
@@ -453,6 +451,5 @@ public static class Scenes
         {
             sound.sound_source[i] = Make("Sound" + i, sound.gameObject).AddComponent<AudioSource>();
         }
-        return sound;
     }
 }
