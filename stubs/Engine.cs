@@ -211,7 +211,6 @@ namespace UnityEngine
     public class Coroutine
     {
         internal IEnumerator routine;
-        internal double resumeAt;
         internal int frame;
     }
 

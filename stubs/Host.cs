@@ -71,7 +71,7 @@ namespace UnityEngine
             Send("LateUpdate");
         }
 
-        /// <summary>Empties the scene and forgets prefs, assets, time and a pending load.</summary>
+        /// <summary>A new launch: empties the scene and forgets prefs, the ads' state, assets, time and a pending load.</summary>
         public static void Reset()
         {
             Clear();
@@ -226,8 +226,7 @@ namespace UnityEngine
         {
             if (!co.routine.MoveNext()) return;
             co.frame = frame;
-            co.resumeAt = time + (co.routine.Current is WaitForSeconds w ? w.seconds : 0);
-            timers.Add(new Timer { owner = owner, coroutine = co, due = co.resumeAt });
+            timers.Add(new Timer { owner = owner, coroutine = co, due = time + (co.routine.Current is WaitForSeconds w ? w.seconds : 0) });
         }
     }
 
