@@ -7,7 +7,9 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 
 // Plays Unity's part: registers the scenes as the build list, loads scene 0, runs the frames and
-// takes the player's actions from standard input, one a line (see README).
+// takes the player's actions from standard input, one a line (see README). PlayerPrefs live in
+// PlayerPrefs.txt in the working directory between launches.
+PlayerPrefs.KeepIn("PlayerPrefs.txt");
 Scenes.Register();
 SceneManager.LoadScene(0);
 int scene = -1;
@@ -22,11 +24,12 @@ while (!Application.quitting && (line = Console.ReadLine()) != null)
         continue;
     }
     Console.WriteLine("> " + line);
-    bool named = a[0] != "wait" && a[0] != "stick" && a[0] != "pref";
-    GameObject target = named && a.Length > 1 ? GameObject.Find(a[1]) : null;
+    bool named = a[0] != "wait" && a[0] != "drag";
+    string name = a[0] == "stick" ? "Joystick" : a.Length > 1 ? a[1] : null;
+    GameObject target = named && name != null ? GameObject.Find(name) : null;
     if (named && target == null)
     {
-        Console.WriteLine("no active object " + a[1]);
+        Console.WriteLine("no active object " + name);
         continue;
     }
     switch (a[0])
@@ -38,7 +41,7 @@ while (!Application.quitting && (line = Console.ReadLine()) != null)
             target.GetComponent<Button>().onClick.Invoke();
             break;
         case "send":
-            target.SendMessage(a[2], a.Length < 4 ? null : int.TryParse(a[3], out int n) ? n : a[3]);
+            target.SendMessage(a[2], a.Length < 4 ? null : int.TryParse(a[3], out int n) ? n : bool.TryParse(a[3], out bool b) ? b : a[3]);
             break;
         case "slide":
             target.GetComponent<Slider>().value = F(a[2]);
@@ -47,15 +50,16 @@ while (!Application.quitting && (line = Console.ReadLine()) != null)
             CrossPlatformInputManager.SetAxis("Horizontal", F(a[1]));
             CrossPlatformInputManager.SetAxis("Vertical", F(a[2]));
             break;
+        case "drag":
+            CrossPlatformInputManager.SetAxis("Mouse X", F(a[1]));
+            CrossPlatformInputManager.SetAxis("Mouse Y", F(a[2]));
+            CrossPlatformInputManager.SetAxis("Mouse ScrollWheel", F(a[3]));
+            break;
         case "pick":
             target.GetComponent<ColorPicker>().Pick(new Color(F(a[2]), F(a[3]), F(a[4])));
             break;
         case "move":
             target.transform.position = new Vector3(F(a[2]), F(a[3]), F(a[4]));
-            break;
-        case "pref":
-            // Progress an earlier launch stored: Unity keeps PlayerPrefs between launches.
-            PlayerPrefs.SetInt(a[1], int.Parse(a[2]));
             break;
         case "where":
             Console.WriteLine(a[1] + " " + target.transform.position);
@@ -69,6 +73,12 @@ void Frames(int n)
 {
     for (int i = 0; i < n && !Application.quitting; i++)
     {
+        if (GameObject.Find("Joystick") == null)
+        {
+            // A hidden joystick is a released one.
+            CrossPlatformInputManager.SetAxis("Horizontal", 0);
+            CrossPlatformInputManager.SetAxis("Vertical", 0);
+        }
         Host.Frame(1f / 60);
         if (SceneManager.GetActiveScene().buildIndex != scene)
         {
@@ -76,7 +86,8 @@ void Frames(int n)
             Console.WriteLine("scene " + scene);
         }
     }
-    string now = "tap: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Behaviour>().Where(b => b is Button || b is Slider).Select(b => b.name));
+    var names = UnityEngine.Object.FindObjectsOfType<Behaviour>().Where(b => b is Button || b is Slider).Select(b => b.name);
+    string now = "tap: " + string.Join(", ", GameObject.Find("Joystick") != null ? names.Append("Joystick") : names);
     if (UIManager.instance != null)
     {
         now += "  panel: " + string.Join(", ", UIManager.instance.panels.Where(p => p.activeSelf).Select(p => p.name));

@@ -23,7 +23,8 @@ public class Dummy : MonoBehaviour
 
         if (temp)
         {
-            bonnet.transform.rotation = Quaternion.Euler(Mathf.Lerp(transform.rotation.x, range, Time.deltaTime), transform.rotation.y, transform.rotation.z);
+            Vector3 angles = bonnet.transform.eulerAngles;
+            bonnet.transform.rotation = Quaternion.Euler(Mathf.LerpAngle(angles.x, range, Time.deltaTime), angles.y, angles.z);
         }
     }
 }

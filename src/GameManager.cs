@@ -176,6 +176,14 @@ public class GameManager : MonoBehaviour {
     {
         for (int i = 0; i < machines.Length; i++)
         {
+            // The others go off first, so that an OnDisable cannot hide what the chosen one shows.
+            if (i != val && machines[i].GetComponent<MachineMovement>())
+            {
+                machines[i].GetComponent<MachineMovement>().enabled = false;
+            }
+        }
+        for (int i = 0; i < machines.Length; i++)
+        {
             if (i == val)
             {
                 if (machines[i].GetComponent<MachineMovement>())
@@ -188,14 +196,6 @@ public class GameManager : MonoBehaviour {
                     machines[i].GetComponent<TyreMachine>().enabled = true;
                     currentMachine = machines[i].gameObject;
                 }
-            }
-            else
-            {
-                if (machines[i].GetComponent<MachineMovement>())
-                {
-                    machines[i].GetComponent<MachineMovement>().enabled = false;
-                }
-                
             }
         }
     }

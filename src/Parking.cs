@@ -11,8 +11,9 @@ public class Parking : MonoBehaviour
 	
 	void OnTriggerEnter (Collider col)
     {
-        if(col.CompareTag("Player"))
+        if(enabled && col.CompareTag("Player"))
         {
+            // Disabled until the last checkpoint (trigger messages reach disabled scripts too).
             // Kinematic stops physics on the car so it stays put. The spot is then hidden so it
             // fires only once.
             GameManager.instance.playerCars[VehicleSelection.currentVehicle].GetComponent<Rigidbody>().isKinematic = true;

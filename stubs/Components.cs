@@ -1,8 +1,11 @@
 // Stand-in for Unity's built-in components and services: renderers and materials, animation,
 // audio, particles, physics bodies and colliders, the camera, Time, Debug, Screen, Application,
-// PlayerPrefs (in memory), Resources (assets the example registers) and SceneManager.
+// PlayerPrefs (in memory, or in a file the example names), Resources (assets the example
+// registers) and SceneManager.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -126,12 +129,33 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static string file;
+
+        /// <summary>Keeps the prefs between launches in this file, as Unity keeps them per app, and loads
+        /// what it holds; null keeps them in memory, empty.</summary>
+        public static void KeepIn(string path)
+        {
+            file = path;
+            values.Clear();
+            if (path == null || !File.Exists(path)) return;
+            foreach (string[] p in File.ReadAllLines(path).Select(l => l.Split('\t')))
+            {
+                values[p[1]] = p[0] == "Int" ? int.Parse(p[2], CultureInfo.InvariantCulture) : p[0] == "Float" ? float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            values[key] = value;
+            if (file == null) return;
+            File.WriteAllLines(file, values.Select(v => (v.Value is int ? "Int" : v.Value is float ? "Float" : "String") + "\t" + v.Key + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+        }
+
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static void DeleteAll() => values.Clear();
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
     }
 
     public static class Resources

@@ -71,11 +71,11 @@ namespace UnityEngine
             Send("LateUpdate");
         }
 
-        /// <summary>A new launch: empties the scene and forgets prefs, the ads' state, assets, time and a pending load.</summary>
+        /// <summary>A new launch: empties the scene, keeps prefs in memory and empties them, forgets the ads' state, assets, time and a pending load.</summary>
         public static void Reset()
         {
             Clear();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.KeepIn(null);
             ConsoliAds.Instance.Reset();
             Resources.assets.Clear();
             time = 0;
@@ -147,8 +147,9 @@ namespace UnityEngine
 
         static void Touch(Collider a, Collider b, string message)
         {
-            foreach (MonoBehaviour mb in a.gameObject.components.OfType<MonoBehaviour>().ToList()) if (mb.isOn) Call(mb, message, b);
-            foreach (MonoBehaviour mb in b.gameObject.components.OfType<MonoBehaviour>().ToList()) if (mb.isOn) Call(mb, message, a);
+            // As in Unity, a disabled script still gets them.
+            foreach (MonoBehaviour mb in a.gameObject.components.OfType<MonoBehaviour>().ToList()) if (!mb.destroyed) Call(mb, message, b);
+            foreach (MonoBehaviour mb in b.gameObject.components.OfType<MonoBehaviour>().ToList()) if (!mb.destroyed) Call(mb, message, a);
         }
 
         /// <summary>Brings every behaviour under the object up to date with its active and enabled state.</summary>

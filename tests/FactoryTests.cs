@@ -153,6 +153,18 @@ public class FactoryTests
     }
 
     [Fact]
+    public void Level2KeepsTheJoystickWhenTheWaterArmGoesOffAndCompletes()
+    {
+        Play.Start(5, 2);
+        Play.BeltToStop(1);
+        Play.MechanicArrives();
+        Assert.True(Machine("AttachArm").enabled && !Machine("WaterArm").enabled && Shown("Joystick"));
+        FitMechanicPart();
+        Host.Run(5.5f);
+        Assert.True(Shown("LevelComplete"));
+    }
+
+    [Fact]
     public void WeldingFillsTheBarAtEachWeldPointAndTheSecondCompletesTheLevel()
     {
         Play.Start(5, 0);
@@ -319,8 +331,8 @@ public class FactoryTests
         Assert.Equal("Highlight", stop.GetChild(0).GetComponent<MeshRenderer>().material.name);
         Assert.True(Vector3.Distance(stop.position + new Vector3(0, 0.2f, 0), stop.GetChild(0).position) < 0.001f);
         Assert.True(Shown("WeldingProps"));
-        Host.Run(0.5f);
-        Assert.NotEqual(Quaternion.identity, GameObject.FindWithTag("Bonnet").transform.rotation);
+        Host.Run(5);
+        Assert.InRange(GameObject.FindWithTag("Bonnet").transform.eulerAngles.x, 29.5f, 30);
 
         Play.Start(5, 1);
         Assert.False(Shown("WeldingProps"));

@@ -56,12 +56,12 @@ static class Play
         }
     }
 
-    // Steers an arm with the joystick until its grip is within tolerance of the target, or the
-    // machine is done.
+    // Steers an arm with the joystick while it shows until its grip is within tolerance of the
+    // target, or the machine is done.
     public static void Steer(MachineMovement machine, Vector3 target, float tolerance)
     {
         Transform arm = machine.transform.GetChild(0).GetChild(0);
-        for (int i = 0; i < 3000 && machine.enabled && Vector3.Distance(machine.Parent.transform.position, target) > tolerance; i++)
+        for (int i = 0; i < 3000 && machine.enabled && Find("Joystick") != null && Vector3.Distance(machine.Parent.transform.position, target) > tolerance; i++)
         {
             Vector3 d = target - arm.position;
             float reach = Vector3.Distance(machine.Parent.transform.position, arm.position);
