@@ -93,11 +93,11 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     void Instance_OnCompleteRewardedVideo()
     {
-        PluginsInitialization.isRewarded = false;
         if (PluginsInitialization.isRewarded == false)
         {
             UIManager.instance.activatingPanels(0);
             gamePlayTimer = 120;
+            instance.CancelInvoke("checkTimer");
             instance.InvokeRepeating("checkTimer", 0.0f, 1.0f);
             PluginsInitialization.isRewarded = true;
         }

@@ -269,6 +269,7 @@ public class MachineMovement : MonoBehaviour {
                     activatingParts.updateTask();
                     setZeroRotation();
                     isWeldTwo = false;
+                    weldCount++;
                     sound_manager.playSound(8);
                 }
                 weldImageFiller.fillAmount = weldTimer;

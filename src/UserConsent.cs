@@ -76,8 +76,7 @@ public class UserConsent : MonoBehaviour
 		PluginsInitialization.isConsent = true;
 		ConsoliAds.Instance.initialize(false);
 		base.gameObject.SetActive(false);
-		// Only NoAdsAllow is stored here, so UserConsent stays 0 and the screen shows again next
-		// launch.
+		PlayerPrefs.SetInt("UserConsent", 1);
 		PlayerPrefs.SetInt("NoAdsAllow", 1);
 	}
 	[Range(0f, 10f)]

@@ -186,6 +186,11 @@ public class FactoryTests
 
         Weld(welding, welding.weldTwo);
         Assert.Equal(3, Game.activatingParts.taskNo);
+        // Pressed once more at the second point: the welds are done, so the task stays.
+        welding.gameObject.SendMessage("doWelding");
+        Host.Run(1);
+        welding.gameObject.SendMessage("PointerUpDoWelding");
+        Assert.Equal(3, Game.activatingParts.taskNo);
         Host.Run(5.5f);
         Assert.True(Shown("LevelComplete"));
     }

@@ -70,7 +70,7 @@ public class StartTests
     }
 
     [Fact]
-    public void Consent_NoStartsAdsWithoutConsentAndAsksAgainNextLaunch()
+    public void Consent_NoStartsAdsWithoutConsentAndNextLaunchKeepsTheChoice()
     {
         Play.Start(0);
         Play.Click("No");
@@ -79,7 +79,8 @@ public class StartTests
         Assert.False(ConsoliAds.Instance.userConsent);
         Assert.True(PluginsInitialization.isPluginInitialized);
         Load(0);
-        Assert.True(Shown("UserConsent"));
+        Assert.False(Shown("UserConsent"));
+        Assert.False(ConsoliAds.Instance.userConsent);
     }
 
     [Fact]
