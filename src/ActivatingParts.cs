@@ -16,7 +16,7 @@ public class ActivatingParts : MonoBehaviour
     public GameObject currentPart;                                            //Last Added Part
     public BuildVehicles buildVehicles;
 
-    MeshRenderer temp;
+    MeshRenderer partRenderer;
 
     public SoundManager sound_manager;
 
@@ -38,10 +38,10 @@ public class ActivatingParts : MonoBehaviour
         sound_manager = GameObject.FindWithTag("SoundManager").GetComponent<SoundManager>();
     }
     // play sound and unhighlighting.
-    public void abc()
+    public void playSoundAndUnhighlight()
     {
         sound_manager.playSound(8);
-        temp.materials = objectOrignalMaterials;
+        partRenderer.materials = objectOrignalMaterials;
     }
 
     // Activating the current part showing it that needs to be added.
@@ -59,17 +59,17 @@ public class ActivatingParts : MonoBehaviour
         currentPart = transform.GetChild(taskNo).gameObject;                                                           // Store the current part.
         if (transform.GetChild(taskNo).GetComponent<MeshRenderer>())
         {
-            // Renderer is kept in temp so abc() can later restore the original materials on this
-            // same part.
-            temp = transform.GetChild(taskNo).GetComponent<MeshRenderer>();
+            // Renderer is kept in partRenderer so playSoundAndUnhighlight() can later restore the
+            // original materials on this same part.
+            partRenderer = transform.GetChild(taskNo).GetComponent<MeshRenderer>();
             // Originals must be saved before the highlight array replaces them, or they could not
             // be restored.
-            getOrignalMaterial(temp);                                                                                  // store the original material
+            getOrignalMaterial(partRenderer);                                                                          // store the original material
             // One highlight slot per submaterial, e.g. a renderer with 3 materials gets 3 copies
             // of highlightMat.
-            highlightMaterials = new Material[temp.materials.Length];
+            highlightMaterials = new Material[partRenderer.materials.Length];
             setHighlightMat();
-            temp.materials = highlightMaterials;
+            partRenderer.materials = highlightMaterials;
         }
         if (currentPart.GetComponent<WantCharacter>().IsCharacter())
         {
@@ -88,9 +88,9 @@ public class ActivatingParts : MonoBehaviour
             {
                 GameObject.Destroy(GameObject.FindWithTag("Mechanic"));
             }
-            GameObject Res = Instantiate(character, pos, Quaternion.LookRotation(-1 * GameManager.instance.machines[1].transform.position));
+            GameObject mechanic = Instantiate(character, pos, Quaternion.LookRotation(-1 * GameManager.instance.machines[1].transform.position));
             // Camera follows the walking mechanic until Character hands it back on arrival.
-            Camera.main.GetComponent<VehicleCameraController>().target = Res.transform;
+            Camera.main.GetComponent<VehicleCameraController>().target = mechanic.transform;
         }
         else
         {
@@ -137,7 +137,7 @@ public class ActivatingParts : MonoBehaviour
                 // Array is sized taskNo + 1 so the part lands at index taskNo; earlier slots stay
                 // null.
                 machine.attachPart = new GameObject[taskNo + 1];
-                machine.temp = false;
+                machine.isPicked = false;
                 machine.attachPart[taskNo] = obj;
                 machine.activatingParts = this;
             }

@@ -47,13 +47,13 @@ public class ActivatingWaterTask : MonoBehaviour
     //It activate the capsule that is local pointer that give instructions to user.
     void PremitiveCapsule(GameObject obj)
     {
-        GameObject temp;
-        temp = GameObject.CreatePrimitive(PrimitiveType.Capsule);
+        GameObject capsule;
+        capsule = GameObject.CreatePrimitive(PrimitiveType.Capsule);
         // Capsule is parented so it moves with the body it marks.
-        temp.transform.parent = obj.transform;
-        temp.transform.position = obj.transform.position;
-        temp.transform.localScale = new Vector3(0.09615421f, 0.1482557f, 0.1482557f);
-        temp.GetComponent<MeshRenderer>().material = Resources.Load<Material>("Materials/Highlight");
+        capsule.transform.parent = obj.transform;
+        capsule.transform.position = obj.transform.position;
+        capsule.transform.localScale = new Vector3(0.09615421f, 0.1482557f, 0.1482557f);
+        capsule.GetComponent<MeshRenderer>().material = Resources.Load<Material>("Materials/Highlight");
     }
 
     //It enable the pointer on the conveyer belt that user have option to click on the conveyer belt.

@@ -8,7 +8,7 @@ public class Character : MonoBehaviour
     /// <summary>
     /// Latches arrival so the machine is triggered once per walk.
     /// </summary>
-    bool isTemp;                                                            // It checks if the character reach once or not. 
+    bool hasArrived;                                                        // It checks if the character reach once or not. 
 
     public ActivatingParts activatingParts;                                 // It holds the reference of ActivatingParts script that we that instantiate it.
     Animator animator;                                                      // Character's Animator that control the walk
@@ -37,7 +37,7 @@ public class Character : MonoBehaviour
         // target and needs the 0.1 arrival radius.
         transform.position = Vector3.Lerp(transform.position, destination, Time.deltaTime * speed);     // Move the character
         //If character has reached then play the idle animation.
-        if (Vector3.Distance(transform.position , destination) <= 0.1 && isTemp == false)
+        if (Vector3.Distance(transform.position , destination) <= 0.1 && hasArrived == false)
         {
             animator.SetBool("isWalk", false);
             // Child taskNo of the carried part is the element handed to the machine.
@@ -45,7 +45,7 @@ public class Character : MonoBehaviour
             // Camera returns from the mechanic to the shared camera target.
             Camera.main.GetComponent<VehicleCameraController>().target = GameManager.instance.CameraTarget.transform;
             this.enabled = false;
-            isTemp = true;
+            hasArrived = true;
         }
     }
 

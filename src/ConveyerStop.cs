@@ -10,11 +10,11 @@ public class ConveyerStop : MonoBehaviour
     public GameObject paintPanel;       // Painting Panel
     public GameObject steamMachine;     // Steam Machine Object
 
-    bool temp;
+    bool hasStopped;
 
     private void OnEnable()
     {
-        temp = false;
+        hasStopped = false;
     }
 
     //Once the collision is happened it set the position of conveyer belt in the middle so it can snap.
@@ -22,7 +22,7 @@ public class ConveyerStop : MonoBehaviour
     {
         // Stops only when within 0.2 of the centre, snapping the belt at this station, and only
         // once per enable.
-        if (!temp && Vector3.Distance(this.transform.localPosition, other.transform.localPosition) < 0.2f)
+        if (!hasStopped && Vector3.Distance(this.transform.localPosition, other.transform.localPosition) < 0.2f)
         {
             other.GetComponent<ConveyerBelt>().inputThrottle = 0f;
             // Belt stays disabled until the station task re-enables it.
@@ -49,7 +49,7 @@ public class ConveyerStop : MonoBehaviour
                 GameManager.instance.currentTask += 1;
                 GameManager.instance.upGradeVehicle();
             }
-            temp = true;
+            hasStopped = true;
             // Station hides itself so it cannot trigger again.
             this.gameObject.SetActive(false);
         }

@@ -8,20 +8,20 @@ public class Dummy : MonoBehaviour
 {
     public GameObject bonnet;
     public float range;
-    private bool temp;
+    private bool hasBonnet;
     private void OnEnable()
     {
         bonnet = GameObject.FindWithTag("Bonnet");
         if (bonnet)
         {
-            temp = true;
+            hasBonnet = true;
         }
     }
 
     private void FixedUpdate()
     {
 
-        if (temp)
+        if (hasBonnet)
         {
             Vector3 angles = bonnet.transform.eulerAngles;
             bonnet.transform.rotation = Quaternion.Euler(Mathf.LerpAngle(angles.x, range, Time.deltaTime), angles.y, angles.z);

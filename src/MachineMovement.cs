@@ -22,7 +22,7 @@ public class MachineMovement : MonoBehaviour {
     bool isInRange;
     public GameObject[] attachPart;
     public GameObject Parent;
-    public bool temp;
+    public bool isPicked;
     public bool isAttached;
 
     public ActivatingParts activatingParts;
@@ -38,7 +38,7 @@ public class MachineMovement : MonoBehaviour {
 
     private void OnEnable()
     {
-        temp = false;
+        isPicked = false;
         #region initializing vars for welding task
         isWeldOne = false;
         isWeldTwo = false;
@@ -111,7 +111,7 @@ public class MachineMovement : MonoBehaviour {
         {
             if (isAttached == false)
             {
-                if(temp == false)
+                if(isPicked == false)
                 {
                     if(Vector3.Distance(attachPart[activatingParts.taskNo].transform.position, Parent.transform.position ) < 0.3f)
                     {
@@ -123,14 +123,14 @@ public class MachineMovement : MonoBehaviour {
                         {
                             attachPart[activatingParts.taskNo].transform.GetChild(0).gameObject.SetActive(false);
                         }
-                        temp = true;
+                        isPicked = true;
                         isAttached = true;
                     }
                 }
             }
             else
             {
-                if(temp == true)
+                if(isPicked == true)
                 {
                     // Drop-off succeeds within 0.5 units of the target part, while pick-up needs
                     // 0.3.
@@ -144,7 +144,7 @@ public class MachineMovement : MonoBehaviour {
                             }
                         }
                         activatingParts.taskNo++;
-                        activatingParts.abc();
+                        activatingParts.playSoundAndUnhighlight();
                         activatingParts.updateTask();
                         // Child 0 of the grip is the part that was carried, so it is destroyed
                         // once it is placed.
@@ -164,13 +164,13 @@ public class MachineMovement : MonoBehaviour {
         {
             if(isAttached == false)
             {
-                if(temp == false)
+                if(isPicked == false)
                 {
                     if(Vector3.Distance(attachPart[0].transform.position, Parent.transform.position ) < 0.3f)
                     {
                         attachPart[0].transform.parent = null;
                         attachPart[0].transform.parent = Parent.transform;
-                        temp = true;
+                        isPicked = true;
                         isAttached = true;
                     }
                 }
@@ -181,7 +181,7 @@ public class MachineMovement : MonoBehaviour {
                 // washed.
                 if (ActivatingWaterTask.isWashed == true)
                 {
-                    if(temp == true)
+                    if(isPicked == true)
                     {
                         if (Vector3.Distance(Parent.transform.position, attachPart[1].transform.position) < 0.3f)
                         {
@@ -242,7 +242,7 @@ public class MachineMovement : MonoBehaviour {
                 if(weldTimer > 1)
                 {
                     activatingParts.taskNo++;
-                    activatingParts.abc();
+                    activatingParts.playSoundAndUnhighlight();
                     activatingParts.updateTask();
                     setZeroRotation();
                     sound_manager.playSound(8);
@@ -265,7 +265,7 @@ public class MachineMovement : MonoBehaviour {
                     // completion.
                     weldTimer = 1;
                     activatingParts.taskNo++;
-                    activatingParts.abc();
+                    activatingParts.playSoundAndUnhighlight();
                     activatingParts.updateTask();
                     setZeroRotation();
                     isWeldTwo = false;

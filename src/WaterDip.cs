@@ -8,18 +8,18 @@ public class WaterDip : MonoBehaviour
     public float filler_timer;
 
     public SoundManager sound_manager;
-    bool temp;
+    bool isDipped;
 
     void OnEnable()
     {
-        temp = false;
+        isDipped = false;
        sound_manager = GameObject.FindGameObjectWithTag("SoundManager").GetComponent<SoundManager>();
 
     }
     // Update is called once per frame
     void Update()
     {
-        if (temp == false && Vector3.Distance(this.transform.position, distObject.transform.position) <= 0.7f)
+        if (isDipped == false && Vector3.Distance(this.transform.position, distObject.transform.position) <= 0.7f)
         {
             sound_manager.playSound(5);
             filler.transform.parent.gameObject.SetActive(true);
@@ -32,9 +32,9 @@ public class WaterDip : MonoBehaviour
                 ActivatingWaterTask.isWashed = true;
                 FindObjectOfType<ActivatingWaterTask>().enablePointerOnConveyerBelt();
                 filler.transform.parent.gameObject.SetActive(false);
-                // Setting temp and disabling the script stop further Update calls, so the wash
+                // Setting isDipped and disabling the script stop further Update calls, so the wash
                 // completes only once.
-                temp = true;
+                isDipped = true;
                 this.enabled = false;
             }
         }
