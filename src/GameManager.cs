@@ -230,10 +230,10 @@ public class GameManager : MonoBehaviour {
         Camera.main.GetComponent<VehicleCameraController>().enabled = false;
         Camera.main.GetComponent<CamRotating>().enabled = true;
         // Waits 5 seconds so the camera can orbit the car before results are shown.
-        Invoke("Temp", 5.0f);
+        Invoke("showResults", 5.0f);
     }
 
-    void Temp()
+    void showResults()
     {
         if (LevelSelection.leveNum < 8)
         {
