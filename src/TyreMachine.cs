@@ -5,7 +5,7 @@ public class TyreMachine : MonoBehaviour
     public GameObject[] tyres;
     public Wheels[] wheels;
     public AnimationClip anim1, anim2;
-    Animator animation;
+    Animator animator;
     public GameObject[] machineWheels;
 
     // Use this for initialization
@@ -20,8 +20,8 @@ public class TyreMachine : MonoBehaviour
     {
         // Recreated on every enable. TyreMachineWheels fill it by indexNo after one second.
         machineWheels = new GameObject[4];
-        animation = GetComponent<Animator>();
-        animation.enabled = true;
+        animator = GetComponent<Animator>();
+        animator.enabled = true;
 
         for (int i=0;i<tyres.Length;i++)
         {
@@ -46,7 +46,7 @@ public class TyreMachine : MonoBehaviour
     }
     void playFirstAnim()
     {
-        animation.SetBool("isAnimate", true);
+        animator.SetBool("isAnimate", true);
     }
     public void firstAnim()
     {
