@@ -28,7 +28,7 @@ public class MScroller : MonoBehaviour
         }
         else
         {
-            transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(1f, 1f, 1f), Time.deltaTime);
+            transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one, Time.deltaTime);
         }
 
     }
