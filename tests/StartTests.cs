@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The start (jobs 1 to 5): consent, main menu, vehicle and level selection, loading.
+/// The start: consent, main menu, vehicle and level selection, loading.
 /// </summary>
 public class StartTests
 {
