@@ -8,7 +8,6 @@ public class Loading : MonoBehaviour {
 
     float time = 0;
     bool TimeUp = false;
-    AsyncOperation async;
     void Update()
     {
 

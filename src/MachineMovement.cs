@@ -19,7 +19,6 @@ public class MachineMovement : MonoBehaviour {
     public GameObject _base;
     public GameObject arm;
 
-    bool isInRange;
     public GameObject[] attachPart;
     public GameObject Parent;
     public bool isPicked;

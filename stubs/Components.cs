@@ -181,8 +181,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => assets.TryGetValue(path, out Object a) ? a as T : null;
     }
 
-    public class AsyncOperation { }
-
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)]
